@@ -49,9 +49,8 @@ namespace TheSims3RegistryTool
                 subkeyNames = pnreg.GetSubKeyNames();
                 foreach (String keyName in subkeyNames)
                 {
-                    // Ordinal, case-sensitive comparison, although registry key names themselves
-                    // are case-insensitive.
-                    if (keyName == name)
+                    // Case-insensitive, as registry key names are.
+                    if (string.Equals(keyName, name, StringComparison.OrdinalIgnoreCase))
                     {
                         exit = true;
                         return exit;
@@ -88,14 +87,14 @@ namespace TheSims3RegistryTool
                         software = hklm.OpenSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\");
                         break;
                 }
-                // Subkey names here are uninstall entry names, matched exactly against name.
+                // Subkey names here are uninstall entry names, matched against name without regard to case.
                 pnreg = software.OpenSubKey("Uninstall");
                 String[] subkeyNames;
                 //取得该项下所有子项的名称的序列
                 subkeyNames = pnreg.GetSubKeyNames();
                 foreach (String keyName in subkeyNames)
                 {
-                    if (keyName == name)
+                    if (string.Equals(keyName, name, StringComparison.OrdinalIgnoreCase))
                     {
                         exit = true;
                         return exit;
