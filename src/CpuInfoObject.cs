@@ -12,6 +12,7 @@ namespace TheSims3RegistryTool
             // if the key or value is missing.
             RegistryKey uKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"HARDWARE\DESCRIPTION\System\CentralProcessor\0");
             object retFrequency = uKey.GetValue("~MHz");
+            uKey.Close();
             int Frequency = (int)retFrequency;
             return Frequency;
         }
@@ -20,6 +21,7 @@ namespace TheSims3RegistryTool
         {
             RegistryKey uKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0");
             object objCPUName = uKey.GetValue("ProcessorNameString");
+            uKey.Close();
             string strCPUName = "";
             strCPUName = (string)objCPUName;
             // TrimStart with an empty array trims whitespace, removing the leading spaces some

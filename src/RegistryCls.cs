@@ -45,8 +45,10 @@ namespace TheSims3RegistryTool
                 // A missing Sims key yields null here; the resulting exception is caught, so "key
                 // absent" and "access failed" both return false.
                 pnreg = software.OpenSubKey("Sims");
+                software.Close();
                 String[] subkeyNames;
                 subkeyNames = pnreg.GetSubKeyNames();
+                pnreg.Close();
                 foreach (String keyName in subkeyNames)
                 {
                     // Case-insensitive, as registry key names are.
@@ -89,9 +91,11 @@ namespace TheSims3RegistryTool
                 }
                 // Subkey names here are uninstall entry names, matched against name without regard to case.
                 pnreg = software.OpenSubKey("Uninstall");
+                software.Close();
                 String[] subkeyNames;
                 //取得该项下所有子项的名称的序列
                 subkeyNames = pnreg.GetSubKeyNames();
+                pnreg.Close();
                 foreach (String keyName in subkeyNames)
                 {
                     if (string.Equals(keyName, name, StringComparison.OrdinalIgnoreCase))
@@ -131,6 +135,7 @@ namespace TheSims3RegistryTool
                         break;
                 }
                 RegistryKey pnreg = software.OpenSubKey(name);
+                software.Close();
                 pnreg.Close();
                 return true;
             }

@@ -23,6 +23,8 @@ namespace TheSims3RegistryTool
             {
                 sysds = mo.GetPropertyValue("Caption").ToString();
             }
+            moc.Dispose();
+            info.Dispose();
             return sysds;
         }
         /// <summary>
@@ -41,6 +43,8 @@ namespace TheSims3RegistryTool
             {
                 address = oReturn["AddressWidth"].ToString();
             }
+            oReturnCollection.Dispose();
+            oSearcher.Dispose();
             return address;
         }
         /// <summary>
@@ -52,10 +56,12 @@ namespace TheSims3RegistryTool
         {
             // Only the first character of DriveID is used, so "C", "C:" and "C:\\" all query
             // deviceid 'C:'.
-            ManagementObject disk = new ManagementObject("win32_logicaldisk.deviceid='" + DriveID.Substring(0, 1) + ":'");
-            disk.Get();
-            // Free space in bytes; throws if the drive is not found.
-            return Convert.ToInt64(disk["Freespace"].ToString());
+            using (ManagementObject disk = new ManagementObject("win32_logicaldisk.deviceid='" + DriveID.Substring(0, 1) + ":'"))
+            {
+                disk.Get();
+                // Free space in bytes; throws if the drive is not found.
+                return Convert.ToInt64(disk["Freespace"].ToString());
+            }
         }
     }
 }

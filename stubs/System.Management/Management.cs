@@ -54,7 +54,7 @@ namespace System.Management
     /// <summary>
     /// Runs a query against this machine.
     /// </summary>
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : ComponentModel.Component
     {
         private readonly ObjectQuery query;
 
@@ -74,7 +74,7 @@ namespace System.Management
     /// <summary>
     /// The instances that a query found.
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> objects;
 
@@ -87,12 +87,17 @@ namespace System.Management
         {
             return objects.GetEnumerator();
         }
+
+        public void Dispose()
+        {
+            objects.Clear();
+        }
     }
 
     /// <summary>
     /// One instance of a class, found by a query or by a path such as "win32_logicaldisk.deviceid='C:'".
     /// </summary>
-    public class ManagementObject
+    public class ManagementObject : ComponentModel.Component
     {
         private readonly string path;
         private IDictionary<string, object> properties;
