@@ -45,8 +45,8 @@ namespace TheSims3RegistryTool
         private void CheckClick(object sender, EventArgs e)
         {
             string name = NameBox.Text;
-            ResultLabel.Text = "Game entry: " + Found(registry.IsRegeditExit(name)) + "\n"
-                + "Uninstall entry: " + Found(registry.IsUninstallExit(name)) + "\n"
+            ResultLabel.Text = "Game entry: " + Found(registry.IsRegeditExist(name)) + "\n"
+                + "Uninstall entry: " + Found(registry.IsUninstallExist(name)) + "\n"
                 + "SOFTWARE\\" + name + ": " + Found(registry.IsRegPath(name));
         }
 
@@ -59,12 +59,12 @@ namespace TheSims3RegistryTool
             string name = NameBox.Text;
             string software = SystemInfo.DetectSys() == "64" ? "SOFTWARE\\Wow6432Node\\" : "SOFTWARE\\";
             string deleted = "";
-            if (registry.IsRegeditExit(name))
+            if (registry.IsRegeditExist(name))
             {
                 registry.DelGameReg(Registry.LocalMachine.OpenSubKey(software + "Sims", true), name);
                 deleted += "Deleted the game entry.\n";
             }
-            if (registry.IsUninstallExit(name))
+            if (registry.IsUninstallExist(name))
             {
                 registry.DelGameReg(Registry.LocalMachine.OpenSubKey(software + "Microsoft\\Windows\\CurrentVersion\\Uninstall", true), name);
                 deleted += "Deleted the uninstall entry.\n";

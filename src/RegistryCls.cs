@@ -22,9 +22,9 @@ namespace TheSims3RegistryTool
         /// </summary>
         /// <param name="name">sims指定注册表项名称</param>
         /// <returns>true存在,false不存在</returns>
-        public bool IsRegeditExit(string name)
+        public bool IsRegeditExist(string name)
         {
-            bool exit = false;
+            bool exist = false;
             try
             {
                 RegistryKey pnreg;
@@ -54,15 +54,15 @@ namespace TheSims3RegistryTool
                     // Case-insensitive, as registry key names are.
                     if (string.Equals(keyName, name, StringComparison.OrdinalIgnoreCase))
                     {
-                        exit = true;
-                        return exit;
+                        exist = true;
+                        return exist;
                     }
                 }
-                return exit;
+                return exist;
             }
             catch
             {
-                return exit;
+                return exist;
             }
         }
         /// <summary>
@@ -70,15 +70,15 @@ namespace TheSims3RegistryTool
         /// </summary>
         /// <param name="name">windows10/8/7下的卸载指定注册表项名称</param>
         /// <returns>true存在,false不存在</returns>
-        public bool IsUninstallExit(string name)
+        public bool IsUninstallExist(string name)
         {
-            bool exit = false;
+            bool exist = false;
             try
             {
                 RegistryKey pnreg;
                 RegistryKey hklm = Registry.LocalMachine;
                 RegistryKey software = null;
-                // Same width switch as IsRegeditExit; an unrecognised width ends in the catch and
+                // Same width switch as IsRegeditExist; an unrecognised width ends in the catch and
                 // returns false.
                 switch (SystemInfo.DetectSys())
                 {
@@ -100,15 +100,15 @@ namespace TheSims3RegistryTool
                 {
                     if (string.Equals(keyName, name, StringComparison.OrdinalIgnoreCase))
                     {
-                        exit = true;
-                        return exit;
+                        exist = true;
+                        return exist;
                     }
                 }
-                return exit;
+                return exist;
             }
             catch
             {
-                return exit;
+                return exist;
             }
         }
 

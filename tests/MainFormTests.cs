@@ -93,13 +93,13 @@ namespace TheSims3RegistryTool.Tests
             {
                 Registry.LocalMachine.DeleteSubKeyTree(Software + "Sims");
             }
-            Assert.False(registry.IsRegeditExit("Game C"));
+            Assert.False(registry.IsRegeditExist("Game C"));
             Assert.False(registry.IsRegPath(@"No\Such\Path"));
 
             MakeEntry("Game C", "");
             Assert.True(registry.IsRegPath(@"Sims\Game C"));
             Assert.ThrowsAny<Exception>(() => registry.DelGameReg(Registry.LocalMachine.OpenSubKey(Software + "Sims"), "Game C"));
-            Assert.True(registry.IsRegeditExit("Game C"));
+            Assert.True(registry.IsRegeditExist("Game C"));
         }
     }
 }
