@@ -24,9 +24,9 @@ namespace TheSims3RegistryTool
             uKey.Close();
             string strCPUName = "";
             strCPUName = (string)objCPUName;
-            // TrimStart with an empty array trims whitespace, removing the leading spaces some
+            // TrimStart() trims whitespace, removing the leading spaces some
             // processor name strings carry.
-            return strCPUName.TrimStart(new char[0]);
+            return strCPUName.TrimStart();
         }
     }
 }
