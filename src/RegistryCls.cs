@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
-using TheSims3RegistryTool;
 namespace TheSims3RegistryTool
 {
     /// <summary>
